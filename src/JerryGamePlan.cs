@@ -153,15 +153,15 @@ namespace TomAndJerryGame
                 }
             }
             
-            //Highlights everything
+            //Highlights every empty node
             if (_allJerryIn) return;
             // The loop runs to 24 while nodes end at 23; the null check skips the missing
-            // button24.
+            // button24 before the map is read.
             for (int buttonCounter = 1; buttonCounter < 25; buttonCounter++)
             {
                 var nameOfNode = "button" + buttonCounter;
                 var button = FindControls.FindChild<Button>(this, nameOfNode);
-                if (button != null)
+                if (button != null && _currentPositions[buttonCounter] == null)
                 {
                     button.Background = new SolidColorBrush(Colors.LightGreen);
                 }
@@ -353,15 +353,15 @@ namespace TomAndJerryGame
                         RandomlyMoveTom(new List<int>());
                     }
                     
-                    #region Highlights all the Nodes for Jerry
+                    #region Highlights all the empty Nodes for Jerry
                     // Once all jerries are placed, nodes stay gray until the player clicks a
-                    // jerry. The player then sees only that jerry's neighbours.
+                    // jerry. The player then sees only that jerry's empty neighbours.
                     if (_allJerryIn) return;
                     for (int buttonCounter = 1; buttonCounter < 25; buttonCounter++)
                     {
                         var nameOfNode = "button" + buttonCounter;
                         var button = FindControls.FindChild<Button>(this, nameOfNode);
-                        if (button != null)
+                        if (button != null && _currentPositions[buttonCounter] == null)
                         {
                             button.Background = new SolidColorBrush(Colors.LightGreen);
                         }
@@ -799,9 +799,8 @@ namespace TomAndJerryGame
                     }
                 }
                 var listOfPaths = Map.Items[currentPosition];
-                // Every neighbour of the jerry's node is highlighted, whether or not it is
-                // occupied.
-                foreach (var button in listOfPaths.Select(path => "button" + path.First))
+                // Only the empty neighbours of the jerry's node are highlighted.
+                foreach (var button in listOfPaths.Where(path => _currentPositions[path.First] == null).Select(path => "button" + path.First))
                 {
                     var childButton = FindControls.FindChild<Button>(this, button);
                     if (childButton != null)
