@@ -69,7 +69,6 @@ namespace TomAndJerryGame
             // Jerry's move runs from this timer, 2000 ms after the player's move, on a timer
             // thread rather than the UI thread.
             _timer.Elapsed += OnTomCompleted;
-            _timer.Enabled = false;
         }
         #endregion
 
@@ -265,7 +264,6 @@ namespace TomAndJerryGame
         private bool MoveJerry()
         {
             string jerryName;
-            int from = -1;
             int to;
             if (_numberOfJerryIn < 15)
             {
@@ -282,10 +280,9 @@ namespace TomAndJerryGame
                     .ToList();
                 if (moves.Count == 0) return false;
                 var move = moves[_random.Next(0, moves.Count)];
-                from = move.From;
                 to = move.To;
-                jerryName = _currentPositions[from];
-                _currentPositions[from] = null;
+                jerryName = _currentPositions[move.From];
+                _currentPositions[move.From] = null;
             }
             MovePiece(jerryName, GetPieceMargin(to), 0.5);
             _currentPositions[to] = jerryName;
