@@ -29,10 +29,10 @@ namespace TomAndJerryGame
        
         private void BtnTomClick(object sender, RoutedEventArgs e)
         {
-            TomGamePlan cc = new TomGamePlan();
+            TomGamePlan tom = new TomGamePlan();
             // The board is shown before this window closes, so the application still has an open
             // window and keeps running.
-            cc.Show();
+            tom.Show();
             this.Close();
         }
 
@@ -44,8 +44,8 @@ namespace TomAndJerryGame
         /// </summary>
         private void BtnJerryClick(object sender, RoutedEventArgs e)
         {
-            JerryGamePlan cc = new JerryGamePlan();
-            cc.Show();
+            JerryGamePlan jerry = new JerryGamePlan();
+            jerry.Show();
             this.Close();
         }
 
