@@ -176,7 +176,7 @@ namespace TomAndJerryGame
             // Toms are named tom1, tom2 and tom3 in the order of _tomPosition, so tom1 starts on
             // node 1, tom2 on node 4 and tom3 on node 5.
             int index = 1;
-            foreach (var tom in _tomPosition)
+            foreach (var position in _tomPosition)
             {
                 var btn = new Button
                 {
@@ -185,7 +185,7 @@ namespace TomAndJerryGame
                     Width = 40,
                     Name = "tom" + index
                 };
-                Thickness margin = GetButtonMargin(tom);
+                Thickness margin = GetButtonMargin(position);
                 // A 40-pixel piece is shifted 5 pixels up and left from the node's margin. The
                 // same offset is used for every move so pieces line up with their nodes.
                 btn.Margin = new Thickness(margin.Left - 5, margin.Top - 5, 0, 0);
@@ -195,7 +195,7 @@ namespace TomAndJerryGame
                 // name.
                 this.RegisterName(btn.Name, btn);
                 // Recording the tom in the map is what lets GetCurrentPosition find it later.
-                _currentPositions[tom] = btn.Name;
+                _currentPositions[position] = btn.Name;
                 index++;
             }
         }
@@ -260,8 +260,8 @@ namespace TomAndJerryGame
                 for (int buttonCounter = 1; buttonCounter < 24; buttonCounter++)
                 {
                     var nameOfNode = "button" + buttonCounter;
-                    var buttons = FindControls.FindChild<Button>(this, nameOfNode);
-                    buttons.Background = new SolidColorBrush(Colors.DarkGray);
+                    var nodeButton = FindControls.FindChild<Button>(this, nameOfNode);
+                    nodeButton.Background = new SolidColorBrush(Colors.DarkGray);
                 }  
             }
             else
@@ -305,8 +305,8 @@ namespace TomAndJerryGame
                 for (int buttonCounter = 1; buttonCounter < 24; buttonCounter++)
                 {
                     var nameOfNode = "button" + buttonCounter;
-                    var buttons = FindControls.FindChild<Button>(this, nameOfNode);
-                    buttons.Background = new SolidColorBrush(Colors.DarkGray);
+                    var nodeButton = FindControls.FindChild<Button>(this, nameOfNode);
+                    nodeButton.Background = new SolidColorBrush(Colors.DarkGray);
                 } 
                 #endregion
             }            
@@ -464,15 +464,15 @@ namespace TomAndJerryGame
                     {
                          var subListOfPaths = Map.Items[path.First];
                         var jerryCount = 0;
-                        foreach (var paths in subListOfPaths)
+                        foreach (var subPath in subListOfPaths)
                         {
                             // From the empty node, a jerry counts when it sits on a path's First
                             // and that path has a Second landing node that is empty. That is the
                             // shape CheckIfTomCanKillJerry captures.
-                            if (_currentPositions[paths.First] != null &&
-                                _currentPositions[paths.First].Contains("jerry") && paths.Second.HasValue)
+                            if (_currentPositions[subPath.First] != null &&
+                                _currentPositions[subPath.First].Contains("jerry") && subPath.Second.HasValue)
                             {
-                                if (_currentPositions[paths.Second.Value] == null)
+                                if (_currentPositions[subPath.Second.Value] == null)
                                 {
                                     jerryCount++;
                                 }
@@ -526,12 +526,12 @@ namespace TomAndJerryGame
                     {
                         var subListOfPaths = Map.Items[path.First];
                         var jerryCount = 0;
-                        foreach (var paths in subListOfPaths)
+                        foreach (var subPath in subListOfPaths)
                         {
-                            if (_currentPositions[paths.First] != null &&
-                                _currentPositions[paths.First].Contains("jerry") && paths.Second.HasValue)
+                            if (_currentPositions[subPath.First] != null &&
+                                _currentPositions[subPath.First].Contains("jerry") && subPath.Second.HasValue)
                             {
-                                if (_currentPositions[paths.Second.Value] == null)
+                                if (_currentPositions[subPath.Second.Value] == null)
                                 {
                                     jerryCount++;
                                 }
@@ -790,19 +790,19 @@ namespace TomAndJerryGame
                 _currentJerry = btn.Name;
                 //Get Child Buttons and check
                 var currentPosition = -1;
-                foreach (var buttons in _currentPositions)
+                foreach (var item in _currentPositions)
                 {
-                    if (buttons.Value == btn.Name)
+                    if (item.Value == btn.Name)
                     {
-                        currentPosition = buttons.Key;
+                        currentPosition = item.Key;
                         break;
                     }
                 }
                 var listOfPaths = Map.Items[currentPosition];
                 // Only the empty neighbours of the jerry's node are highlighted.
-                foreach (var button in listOfPaths.Where(path => _currentPositions[path.First] == null).Select(path => "button" + path.First))
+                foreach (var nameOfNode in listOfPaths.Where(path => _currentPositions[path.First] == null).Select(path => "button" + path.First))
                 {
-                    var childButton = FindControls.FindChild<Button>(this, button);
+                    var childButton = FindControls.FindChild<Button>(this, nameOfNode);
                     if (childButton != null)
                     {
                         childButton.Background = new SolidColorBrush(Colors.LightGreen);

@@ -139,7 +139,7 @@ namespace TomAndJerryGame
         private void CreateToms()
         {
             int index = 1;
-            foreach (var tom in _tomPosition)
+            foreach (var position in _tomPosition)
             {
                 var btn = new Button
                 {
@@ -147,13 +147,13 @@ namespace TomAndJerryGame
                     Height = 40,
                     Width = 40,
                     Name = "tom" + index,
-                    Margin = GetPieceMargin(tom)
+                    Margin = GetPieceMargin(position)
                 };
                 btn.Click += TomButtonClick;
                 Panel.SetZIndex(btn, 4);
                 mainCanvas.Children.Add(btn);
                 this.RegisterName(btn.Name, btn);
-                _currentPositions[tom] = btn.Name;
+                _currentPositions[position] = btn.Name;
                 index++;
             }
         }
