@@ -211,7 +211,7 @@ namespace TomAndJerryGame
             if (node == null) return;
             // Only nodes painted LightGreen (#FF90EE90) accept a click, so the highlight loops
             // double as the list of legal targets. Anything painted DarkGray is ignored here.
-            if (node.Background.ToString() != "#FF90EE90") return;
+            if (node.Background.ToString() != Colors.LightGreen.ToString()) return;
             // This is the placement phase: each click drops the next unplaced jerry. After it the
             // move phase begins, where a jerry is picked first through JerryButtonClick.
             if (!_allJerryIn)

@@ -191,7 +191,7 @@ namespace TomAndJerryGame
         {
             var node = (Button)sender;
             // Only nodes painted LightGreen by TomButtonClick accept a click.
-            if (node.Background.ToString() != "#FF90EE90") return;
+            if (node.Background.ToString() != Colors.LightGreen.ToString()) return;
             TomsTurn = false;
             var from = GetCurrentPosition(_currentTom);
             var to = Convert.ToInt32(node.Tag);
